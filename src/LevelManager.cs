@@ -395,7 +395,7 @@ public class LevelManager : MonoBehaviour {
 
 	void Update ()
 	{
-		spedometer.text = (int)bikecontrol.speedometer + "  KM";
+		spedometer.text = (int)bikecontrol.speed + "  KM";
 
 		// Escape is ignored once the level is complete or the player has blown up. The branches
 		// work in order: the options menu goes back to the pause menu, the pause menu resumes
