@@ -66,6 +66,7 @@ public static class Scenes
     {
         ILDS ilds = Make("ILDS").AddComponent<ILDS>();
         ilds.settings = new ILDS.gameSettings();
+        ilds.settings.graphicSettings = ILDS.gameSettings.typeOfGraphicSettings.High;
 
         Sprite_Saver saver = Make("Sprite_Saver").AddComponent<Sprite_Saver>();
         saver.defaultSprite = Blank();

@@ -420,6 +420,7 @@ public class LevelManager : MonoBehaviour {
 			{
 				Time.timeScale = 1.0f;
 				cashObj.SetActive(false);
+				CashManager.isCashMenu = false;
 
 				// Closing the cash menu brings back whichever result panel applies.
 				if(Destination.isLevelComplete && levcmptObj != null)
