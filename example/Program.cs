@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    const string Help = "commands: load N | run SECONDS | key NAME | axis NAME VALUE | click OBJECT METHOD [ARG] | down OBJECT | up OBJECT | trigger enter|exit A B | collide enter|exit A B | signin | ad finished|skipped|failed | show | quit";
+    const string Help = "commands: load N | run SECONDS | key NAME | axis NAME VALUE | slide OBJECT VALUE | click OBJECT METHOD [ARG] | down OBJECT | up OBJECT | trigger enter|exit A B | collide enter|exit A B | signin | ad finished|skipped|failed | show | quit";
 
     public static int Main()
     {
@@ -58,6 +58,7 @@ public static class Program
             case "run": Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "key": Host.Key(w[1]); Host.Step(Host.fixedStep); break;
             case "axis": Host.Axis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+            case "slide": Find(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
             case "click": Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
             case "down": Host.PointerDown(Find(w[1])); break;
             case "up": Host.PointerUp(Find(w[1])); break;

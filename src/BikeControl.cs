@@ -96,7 +96,11 @@ public class BikeControl : MonoBehaviour {
 		}
 		speed = Mathf.Clamp(speed, 0.0f, Mathf.Max(limit, speed - bikeSetting.brakePower * Time.deltaTime));
 
-		transform.position += transform.forward * (speed / 3.6f) * Time.deltaTime;
+		// On the ground the bike rolls level, whichever way its nose points.
+		Vector3 direction = transform.forward;
+		if(grounded)
+			direction = new Vector3(direction.x, 0, direction.z).normalized;
+		transform.position += direction * (speed / 3.6f) * Time.deltaTime;
 	}
 
 	public void BikeAccelForward(float amount)

@@ -79,8 +79,11 @@ namespace UnityEngine
         }
         internal override bool dead { get { return destroyed; } }
 
+        /// <summary>Switching a body off stops it, as the physics engine drops and remakes it.</summary>
         public void SetActive(bool value)
         {
+            Rigidbody body = GetComponent<Rigidbody>();
+            if (!value && body != null) body.velocity = body.angularVelocity = Vector3.zero;
             activeSelfValue = value;
             if (Host.building == 0) Host.SyncTree(transform);
         }
