@@ -86,20 +86,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void BackKeyShowsAndHidesTheExitAlert()
-    {
-        Play.Start(0);
-        Frame();
-        Assert.False(On("Exit_Alert"));
-        Host.Key("escape");
-        Frame();
-        Assert.True(On("Exit_Alert"));
-        Host.Key("escape");
-        Frame();
-        Assert.False(On("Exit_Alert"));
-    }
-
-    [Fact]
     public void AnimationsEndingResumeTime()
     {
         Play.Start(0);
@@ -158,7 +144,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ExitAlertTogglesAndOnlyResumingResetsTime()
+    public void BackKeyTogglesExitAlertAndOnlyResumingResetsTime()
     {
         Play.Start(0);
         Frame();
