@@ -203,6 +203,9 @@ public static class Scenes
         lm.levcmptObj = Make("Level_Complete", canvas, active: false);
         lm.levFailedObj = Make("Level_Failed", canvas, active: false);
         lm.LoadingPage = Make("Loading_Page", canvas);
+        //The panels' animations end by calling GameOverSr
+        lm.pauseObj.AddComponent<GameOverSr>();
+        lm.levcmptObj.AddComponent<GameOverSr>();
 
         lm.accelObj = Make("Tilt_Mode", canvas).AddComponent<Image>();
         lm.TouchObj = Make("Touch_Mode", canvas).AddComponent<Image>();

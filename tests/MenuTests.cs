@@ -88,8 +88,8 @@ public class MenuTests
     [Fact]
     public void AnimationsEndingResumeTime()
     {
-        Play.Start(0);
-        GameOverSr over = new GameObject("Game_Over").AddComponent<GameOverSr>();
+        Play.Start(2);
+        GameOverSr over = Play.Get<GameOverSr>("Pause_Menu");
         Time.timeScale = 0;
         over.onAnimationComp();
         Assert.Equal(1f, Time.timeScale);
