@@ -95,11 +95,7 @@ public class AdServer : IDisposable
             }
             else if (post && path == "click")
             {
-                if (!form.TryGetValue("creativeId", out string cid) || cid == "")
-                {
-                    Send(res, 400, "application/json", "{\"ok\": false}");
-                    return;
-                }
+                string cid = form.TryGetValue("creativeId", out string id) ? id : "";
                 lock (clicks) clicks[cid] = clicks.TryGetValue(cid, out int c) ? c + 1 : 1;
                 Send(res, 200, "application/json", "{\"ok\": true}");
             }

@@ -50,17 +50,10 @@ namespace SimpleJSON
             }
         }
 
-        /// <summary>Array length or object member count; 0 for other kinds.</summary>
+        /// <summary>Array length; 0 for other kinds.</summary>
         public int Count
         {
-            get
-            {
-                if (element.ValueKind == JsonValueKind.Array) return element.GetArrayLength();
-                if (element.ValueKind != JsonValueKind.Object) return 0;
-                int n = 0;
-                foreach (JsonProperty p in element.EnumerateObject()) n++;
-                return n;
-            }
+            get { return element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : 0; }
         }
 
         /// <summary>The node's JSON text, so a string node keeps its quotes.</summary>

@@ -361,8 +361,7 @@ namespace UnityEngine
             string method = (trigger ? "OnTrigger" : "OnCollision") + (enter ? "Enter" : "Exit");
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
-                Collider col = other.GetComponent<Collider>();
-                object arg = trigger ? (object)col : new Collision { collider = col };
+                object arg = trigger ? (object)other.GetComponent<Collider>() : new Collision();
                 foreach (Component c in self.components.ToArray())
                     if (c is Behaviour bh && bh.running) Call(c, method, arg);
             }

@@ -10,7 +10,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { Escape, F12 }
+    public enum KeyCode { F12 }
 
     /// <summary>Keys and axes as the host sets them; a key press lasts one frame.</summary>
     public static class Input
@@ -90,10 +90,7 @@ namespace UnityEngine
 
     public class Collider : Component { }
 
-    public class Collision
-    {
-        public Collider collider;
-    }
+    public class Collision { }
 
     public class Material
     {
@@ -119,8 +116,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static int level;
-        public static void SetQualityLevel(int index) { level = index; }
+        public static void SetQualityLevel(int index) { }
     }
 
     public class Texture2D

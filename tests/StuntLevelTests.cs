@@ -7,6 +7,8 @@ public class StuntLevelTests
 {
     const float Dt = 0.02f;
 
+    static void Back() { Host.Key("escape"); Host.Step(Dt); }
+
     static BikeControl Bike() { return Object.FindObjectOfType<BikeControl>(); }
 
     static LevelManager Level() { return Play.Get<LevelManager>("Level_Manager"); }
@@ -99,38 +101,31 @@ public class StuntLevelTests
         Play.Start(2);
         Host.Step(Dt);
         GameObject pause = Play.Find("Pause_Menu"), options = Play.Find("Sound_Menu"), store = Play.Find("Cash_Store");
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.True(pause.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(AudioListener.pause);
 
         pause.GetComponent<PauseMenu>().OptionMenu();
         Assert.True(options.activeSelf);
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.False(options.activeSelf);
         Assert.True(pause.activeSelf);
 
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.False(pause.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
         Play.Get<CashManager>("Cash_Manager").showCashStoreMenu();
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.False(store.activeSelf);
         Assert.False(pause.activeSelf);
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.True(pause.activeSelf);
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
 
         Finish();
-        Host.Key("escape");
-        Host.Step(Dt);
+        Back();
         Assert.False(pause.activeSelf);
         Assert.Equal(1f, Time.timeScale);
     }
