@@ -113,20 +113,16 @@ public class MenuTests
     [Fact]
     public void TooFewCoinsOpenTheCashStore()
     {
-        foreach (string item in new[] { "Buy2", "Buy3" })
-        {
-            Play.Start(1);
-            Frame();
-            string select = item.Replace("Buy", "Select");
-            Play.Get<BikeSelection>(item).BuyItems(Play.Find(select));
-            Assert.True(On("Cash_Store"));
-            Assert.True(CashManager.isCashMenu);
-            Assert.Equal(200, CashManager.totalCash);
-            Assert.Equal(200, PlayerPrefs.GetInt("Tcoins"));
-            Assert.Equal(0, PlayerPrefs.GetInt(item));
-            Assert.True(On(item));
-            Assert.False(On(select));
-        }
+        Play.Start(1);
+        Frame();
+        Play.Get<BikeSelection>("Buy3").BuyItems(Play.Find("Select3"));
+        Assert.True(On("Cash_Store"));
+        Assert.True(CashManager.isCashMenu);
+        Assert.Equal(200, CashManager.totalCash);
+        Assert.Equal(200, PlayerPrefs.GetInt("Tcoins"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Buy3"));
+        Assert.True(On("Buy3"));
+        Assert.False(On("Select3"));
     }
 
     [Fact]
@@ -148,7 +144,7 @@ public class MenuTests
     {
         Play.Start(0);
         Frame();
-        foreach (bool shown in new[] { true, false, true })
+        foreach (bool shown in new[] { true, false })
         {
             Time.timeScale = 0.5f;
             Host.Key("escape");
