@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -15,6 +16,7 @@ public static class Program
 
     public static int Main()
     {
+        int exitCode = 0;
         using (AdServer server = new AdServer())
         {
             Scenes.adServerUrl = server.Url;
@@ -36,11 +38,11 @@ public static class Program
                 catch (Exception e)
                 {
                     Console.WriteLine("error: " + (e.InnerException ?? e).Message);
-                    return 1;
+                    exitCode = 1;
                 }
             }
         }
-        return 0;
+        return exitCode;
     }
 
     static GameObject Find(string name)
@@ -107,6 +109,6 @@ public static class Program
         Console.WriteLine("  coins: Tcoins " + PlayerPrefs.GetInt("Tcoins") + ", PL_Money " + PlayerPrefs.GetInt("PL_Money"));
         Sprite_Saver saver = Sprite_Saver._Instance;
         if (saver != null)
-            Console.WriteLine("  exit banners: " + saver.spriteCount + " listed, current " + (saver.currentSprite == null ? "none" : saver.currentLink ?? "default") + "; clicks on the ad server " + server.clicks.Count);
+            Console.WriteLine("  exit banners: " + saver.spriteCount + " listed, current " + (saver.currentSprite == null ? "none" : saver.currentLink ?? "default") + "; clicks on the ad server " + server.clicks.Values.Sum());
     }
 }

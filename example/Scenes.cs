@@ -174,12 +174,12 @@ public static class Scenes
         lm.DestObj = dest.transform;
         lm.FinishObj = Make("Finish").transform;
 
-        lm.waterFxPos = new Transform[5];
-        for (int i = 0; i < 5; i++)
+        lm.waterFxPos = new Transform[6];
+        for (int i = 0; i < 6; i++)
             lm.waterFxPos[i] = Holder("Water_Fx_Pos_" + i, 2);
         lm.WaterObj = new Transform[] { Make("Water_1").transform, Make("Water_2").transform };
-        lm.FirePos = Holder("Fire_Pos", 12);
-        lm.RingFirePos = Holder("Ring_Fire_Pos", 8);
+        lm.FirePos = Holder("Fire_Pos", 15);
+        lm.RingFirePos = Holder("Ring_Fire_Pos", 10);
         lm.FireObj = Hazard("Fire");
         lm.RingFireObj = Hazard("Ring_Fire");
         Hazard("Bomb");

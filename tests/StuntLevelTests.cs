@@ -50,6 +50,16 @@ public class StuntLevelTests
         Assert.False(Play.Find("Accel").activeSelf || Play.Find("Brake").activeSelf || Play.Find("Steer_Buttons").activeSelf);
         Assert.Same(Level().inputsp[1], Play.Get<Image>("Tilt_Mode").sprite);
         Assert.False(AudioListener.pause);
+
+        // Every level finds the places it reads in the scene
+        for (int i = 0; i < Scenes.StuntLevels; i++)
+        {
+            LevelManager.currentLevel = i;
+            SceneManager.LoadScene(2);
+            Host.Step(Dt);
+            Host.Step(Dt);
+            Assert.True(Play.Find("Track_" + i).activeSelf);
+        }
     }
 
     [Fact]
