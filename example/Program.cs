@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    const string Help = "commands: load N | run SECONDS | key NAME | axis NAME VALUE | slide OBJECT VALUE | click OBJECT METHOD [ARG] | down OBJECT | up OBJECT | trigger enter|exit A B | collide enter|exit A B | signin | ad finished|skipped|failed | show | quit";
+    const string Help = "commands: load N | run SECONDS | key NAME | axis NAME VALUE | tilt X | slide OBJECT VALUE | click OBJECT METHOD [ARG] | down OBJECT | up OBJECT | trigger enter|exit A B | collide enter|exit A B | signin | ad finished|skipped|failed | show | quit";
 
     public static int Main()
     {
@@ -60,6 +60,7 @@ public static class Program
             case "run": Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "key": Host.Key(w[1]); Host.Step(Host.fixedStep); break;
             case "axis": Host.Axis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+            case "tilt": Input.acceleration = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), 0, 0); break;
             case "slide": Find(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
             case "click": Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
             case "down": Host.PointerDown(Find(w[1])); break;
@@ -106,6 +107,8 @@ public static class Program
             Text t = g.GetComponent<Text>();
             if (t != null && g.activeInHierarchy && t.enabled && t.text != "") Console.WriteLine("  " + g.name + ": " + t.text.Trim());
         }
+        foreach (GameObject g in Host.All())
+            if (g.activeInHierarchy && g.tag == "Player") Console.WriteLine("  " + g.name + " heading " + (int)g.transform.eulerAngles.y + " degrees");
         Console.WriteLine("  coins: Tcoins " + PlayerPrefs.GetInt("Tcoins") + ", PL_Money " + PlayerPrefs.GetInt("PL_Money"));
         Sprite_Saver saver = Sprite_Saver._Instance;
         if (saver != null)

@@ -217,6 +217,9 @@ public static class Scenes
         Make("Nitro", canvas);
         foreach (string button in new string[] { "Accel", "Brake", "Nitro", "Left", "Right" })
             Host.Find(button).AddComponent<InputControllerSR>();
+        //Tilt mode steers by the device; its panel keeps the throttle and brake
+        foreach (string button in new string[] { "Accel", "Brake" })
+            Make(button, lm.inputBtns[3].transform).AddComponent<InputControllerSR>();
 
         CashManager cash = Make("Cash_Manager").AddComponent<CashManager>();
         cash.cashObj = lm.cashObj;

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Drives one bike. The player's bike (activeControl) takes the keyboard axes while they read
-/// non-zero, else the touch buttons (InputControllerSR); an AI bike is driven through steer, accel
-/// and shift by AI_Movement. speed is in km/h.
+/// non-zero, else the touch buttons (InputControllerSR), in tilt mode its steer from the device's
+/// tilt; an AI bike is driven through steer, accel and shift by AI_Movement. speed is in km/h.
 /// </summary>
 public class BikeControl : MonoBehaviour {
 
@@ -71,6 +71,8 @@ public class BikeControl : MonoBehaviour {
 			accel = 0;
 			keyboardDriving = false;
 		}
+		else if(HomeButton.isUseAccelometer)
+			steer = Mathf.Clamp(Input.acceleration.x, -1.0f, 1.0f);
 	}
 
 	void FixedUpdate()

@@ -198,7 +198,7 @@ namespace UnityEngine
             routines.Clear(); invokes.Clear(); destroyQueue.Clear(); pending.Clear();
             loadRequest = loadedLevel = -1; building = 0; fixedTime = 0;
             Time.time = 0; Time.timeScale = 1; Time.deltaTime = Time.unscaledDeltaTime = 0;
-            Input.keys.Clear(); Input.axes.Clear();
+            Input.keys.Clear(); Input.axes.Clear(); Input.acceleration = Vector3.zero;
             PlayerPrefs.values.Clear();
             AudioListener.pause = false; AudioListener.volume = 1; RenderSettings.fog = true;
         }
@@ -294,8 +294,7 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = dt;
             float scaled = dt * Time.timeScale;
-            foreach (Behaviour b in Running())
-                if (!b.started && b.running) { b.started = true; Call(b, "Start"); }
+            StartPending();
 
             fixedTime += scaled;
             while (fixedTime >= fixedStep)
@@ -321,6 +320,12 @@ namespace UnityEngine
             }
             Input.keys.Clear();
             EndFrame();
+        }
+
+        static void StartPending()
+        {
+            foreach (Behaviour b in Running())
+                if (!b.started && b.running) { b.started = true; Call(b, "Start"); }
         }
 
         /// <summary>Runs frames of fixed length for the given seconds of real time.</summary>
@@ -350,8 +355,10 @@ namespace UnityEngine
 
         public static void PointerDown(GameObject g) { Pointer(g, "OnPointerDown"); }
         public static void PointerUp(GameObject g) { Pointer(g, "OnPointerUp"); }
+        //Pointer events come in a frame's Update, after the Start of what was switched on since the last frame
         static void Pointer(GameObject g, string method)
         {
+            StartPending();
             foreach (Component c in g.components.ToArray()) Call(c, method, new EventSystems.PointerEventData());
         }
 

@@ -12,9 +12,10 @@ namespace UnityEngine
 
     public enum KeyCode { F12 }
 
-    /// <summary>Keys and axes as the host sets them; a key press lasts one frame.</summary>
+    /// <summary>Keys, axes and the device's tilt as the host sets them; a key press lasts one frame.</summary>
     public static class Input
     {
+        public static Vector3 acceleration;
         internal static HashSet<string> keys = new HashSet<string>();
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 

@@ -47,7 +47,7 @@ public class StuntLevelTests
         Assert.True(Play.Find("Fire").activeSelf && Play.Find("Ring_Fire").activeSelf);
         Assert.False(Play.Find("Water_1").activeSelf);
         Assert.True(Play.Find("Tilt_Buttons").activeSelf);
-        Assert.False(Play.Find("Accel").activeSelf || Play.Find("Brake").activeSelf || Play.Find("Steer_Buttons").activeSelf);
+        Assert.False(Level().inputBtns[1].activeSelf || Level().inputBtns[2].activeSelf || Play.Find("Steer_Buttons").activeSelf);
         Assert.Same(Level().inputsp[1], Play.Get<Image>("Tilt_Mode").sprite);
         Assert.False(AudioListener.pause);
 
@@ -220,11 +220,22 @@ public class StuntLevelTests
 
         Assert.Equal(1, PlayerPrefs.GetInt("Input1"));
         Assert.True(Play.Find("Tilt_Buttons").activeSelf);
-        Assert.False(Play.Find("Accel").activeSelf || Play.Find("Steer_Buttons").activeSelf);
+        Assert.False(lm.inputBtns[1].activeSelf || Play.Find("Steer_Buttons").activeSelf);
         Assert.Same(lm.inputsp[1], Play.Get<Image>("Tilt_Mode").sprite);
         Assert.Same(lm.inputsp[2], Play.Get<Image>("Touch_Mode").sprite);
         Assert.Equal(0f, Bike().accel);
         Assert.Equal(0f, Bike().steer);
+
+        // Tilt mode: the tilt steers, clamped to -1..1, and the tilt panel's Accel throttles
+        Input.acceleration = new Vector3(2, 0, 0);
+        Host.Step(Dt);
+        Assert.Equal(1f, Bike().steer);
+        Input.acceleration = new Vector3(0.5f, 0, 0);
+        Host.PointerDown(Play.Find("Accel"));
+        Host.Run(1);
+        Assert.Equal(0.5f, Bike().steer);
+        Assert.True(Bike().speed > 15);
+        Assert.InRange(Bike().transform.eulerAngles.y, 20, 40);
 
         Host.Axis("Horizontal", 1);
         Host.Axis("Vertical", 1);
