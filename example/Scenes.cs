@@ -78,7 +78,6 @@ public static class Scenes
         ads.UrlGetCampaign = adServerUrl + "campaigns";
         ads.clickCounterURL = adServerUrl + "click";
         ads.gameid = "";
-        ads.creativeID = new string[0];
 
         Make("Home_Button").AddComponent<HomeButton>();
 

@@ -292,9 +292,8 @@ public class AI_Movement : MonoBehaviour
         }else if(lastCurrentIndex == currentIndex)
         {
             Debug.Log("Had to increase the current index coz AI was getting spawned again and again at the same point");
-            // If this pushes currentIndex to the node count, the next line still reads the last
-            // node, but a later LookAt would go out of range.
-            currentIndex++;
+            // At the last node there is none ahead to skip to, so the index stays on it.
+            currentIndex = Mathf.Min(currentIndex + 1, myPath.nodes.Count - 1);
         }
 
         // Deactivating around the teleport lets the bike's components reinitialise at the new
@@ -336,8 +335,8 @@ public class AI_Movement : MonoBehaviour
         //forcedIncrease also comes from points
         if (!forcedDecrease)
         {
-            // Bands test signed steer, so any left turn (negative) falls into the lowest band.
-            if (myBC.steer <= 0.2f)
+            // Bands test the steer's size, so left and right turns brake alike.
+            if (Mathf.Abs(myBC.steer) <= 0.2f)
             {
                 if (myBC.speed>=maxAllowedSpeed * abs.Steer_Less_2)
                 {
@@ -351,7 +350,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1;
                 }
             }
-            else if (myBC.steer > 0.2f && myBC.steer <= 0.4f)
+            else if (Mathf.Abs(myBC.steer) > 0.2f && Mathf.Abs(myBC.steer) <= 0.4f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_4)
                 {
@@ -365,7 +364,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1;
                 }
             }
-            else if (myBC.steer > 0.4f && myBC.steer <= 0.6f)
+            else if (Mathf.Abs(myBC.steer) > 0.4f && Mathf.Abs(myBC.steer) <= 0.6f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_6)
                 {
@@ -379,7 +378,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1;
                 }
             }
-            else if (myBC.steer > 0.6f && myBC.steer <= 0.8f)
+            else if (Mathf.Abs(myBC.steer) > 0.6f && Mathf.Abs(myBC.steer) <= 0.8f)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_8)
                 {
@@ -393,7 +392,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1;
                 }
             }
-            else if (myBC.steer > 0.8f && myBC.steer <= 1)
+            else if (Mathf.Abs(myBC.steer) > 0.8f && Mathf.Abs(myBC.steer) <= 1)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_Less_10)
                 {
@@ -407,7 +406,7 @@ public class AI_Movement : MonoBehaviour
                     speed = 1;
                 }
             }
-            else if (myBC.steer > 1)
+            else if (Mathf.Abs(myBC.steer) > 1)
             {
                 if (myBC.speed >= maxAllowedSpeed * abs.Steer_More_10)
                 {
@@ -441,6 +440,7 @@ public class AI_Movement : MonoBehaviour
         transform.position = myPath.nodes[startIndex].position + new Vector3(0, 1, 0);
         transform.LookAt(myPath.nodes[startIndex + 1]);
         currentIndex = startIndex;
+        lastCurrentIndex = 0;
         startRacing = false;
         forcedIncrease = false;
         completedRace = false;

@@ -101,8 +101,8 @@ public class BikeSelManager : MonoBehaviour {
 
 	public void NextButton()
 	{
-		// There is no bounds check here. This relies on the right arrow being hidden at index 2,
-		// or the next press indexes past the third bike.
+		// There is no bounds check here. This relies on the right arrow being hidden from index 2
+		// on, or the next press indexes past the last bike.
 		bikesObj [currentBike].SetActive (false);
 		// Children 2 and 4 of each UI entry follow the bike model, so every entry needs at least
 		// five children.
@@ -118,7 +118,7 @@ public class BikeSelManager : MonoBehaviour {
 
 		leftObj.SetActive (true);
 
-		if (currentBike == 2) {
+		if (currentBike >= 2) {
 		
 			rightObj.SetActive (false);
 

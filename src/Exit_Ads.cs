@@ -23,7 +23,9 @@ public class Exit_Ads : MonoBehaviour
 
     public string imageLinkUrl1, imageLinkUrl2, imageLinkUrl3;
 
-    public string[] imageURLs, imageLinkURLs, creativeID;
+    public string[] imageURLs, imageLinkURLs;
+    // Static so a click in a later scene, where the campaign fetch is skipped, still finds the ids.
+    public static string[] creativeID;
 
     int adCount;
     
@@ -133,13 +135,13 @@ public class Exit_Ads : MonoBehaviour
             jsonData = www2.text;
             JSONNode N = JSON.Parse(jsonData);
             // The response is read as an array of campaign arrays: index 5 is the image URL, 3 the
-            // click link and 4 the creative id.
-            imageurl1 = N[0][5].ToString();
-            imageurl2 = N[1][5].ToString();
-            imageurl3 = N[2][5].ToString();
-            imageLinkUrl1 = N[0][3].ToString();
-            imageLinkUrl2 = N[1][3].ToString();
-            imageLinkUrl3 = N[2][3].ToString();
+            // click link and 4 the creative id. A fixed slot with no campaign stays null.
+            imageurl1 = N[0]?[5]?.ToString();
+            imageurl2 = N[1]?[5]?.ToString();
+            imageurl3 = N[2]?[5]?.ToString();
+            imageLinkUrl1 = N[0]?[3]?.ToString();
+            imageLinkUrl2 = N[1]?[3]?.ToString();
+            imageLinkUrl3 = N[2]?[3]?.ToString();
 
 
             // Sprite_Saver arrays are resized to the response count before any per-index download
@@ -249,14 +251,15 @@ public class Exit_Ads : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1);
         WWW www4 = new WWW(imageurl1);
         yield return www4;
+        if (www4.error != null)
+            yield break;
 
         if (www4 != null)
         {
             www4.LoadImageIntoTexture(texture);
         }
 
-        // If loading fails the texture keeps its 1x1 size, and a sprite is still created and
-        // stored.
+        // A failed download stores no sprite, so the slot stays empty.
         Sprite sprite1 = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         Sprite_Saver._Instance.s1 = sprite1;
     }
@@ -266,6 +269,8 @@ public class Exit_Ads : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1);
         WWW www5 = new WWW(imageurl2);
         yield return www5;
+        if (www5.error != null)
+            yield break;
 
         if (www5 != null)
         {
@@ -280,6 +285,8 @@ public class Exit_Ads : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1);
         WWW www6 = new WWW(imageurl3);
         yield return www6;
+        if (www6.error != null)
+            yield break;
 
         if (www6 != null)
         {
@@ -299,6 +306,8 @@ public class Exit_Ads : MonoBehaviour
         WWW www6 = new WWW(url);
         yield return www6;
         Debug.Log("WWWWWWW::" + www6.isDone + "   " + url);
+        if (www6.error != null)
+            yield break;
 
         if (www6 != null)
         {

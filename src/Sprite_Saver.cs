@@ -54,8 +54,8 @@ public class Sprite_Saver : MonoBehaviour
         }
 
 
-        // A slot whose download has not finished is null, so defaultSprite is shown instead while
-        // currentLink and currentIndex keep the picked slot.
+        // A slot whose download has not finished or failed is null, so defaultSprite is shown
+        // instead while currentLink and currentIndex keep the picked slot.
         if (currentSprite == null)
         {
             currentSprite = defaultSprite;

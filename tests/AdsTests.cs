@@ -116,6 +116,23 @@ public class AdsTests
         Host.Run(0.2f);
         Assert.Equal(1, server.registrations);
         Assert.Same(saver, Sprite_Saver._Instance);
+        // the reloaded menu skips the fetch, and its banner click is still counted
+        Play.Get<Exit_Ads>("Exit_Ads").ClickExitAd();
+        Assert.Equal(2, server.clicks["creative-" + (saver.currentIndex + 1)]);
+    }
+
+    [Fact]
+    public void ExitAdsWithTwoCampaignsFillTwoFixedSlots()
+    {
+        using var server = new AdServer(2);
+        Play.Start(0, server.Url);
+        Host.Run(0.2f);
+        Sprite_Saver saver = Sprite_Saver._Instance;
+        Assert.Equal(2, saver.spriteCount);
+        Assert.Equal(320, saver.s1.texture.width);
+        Assert.Equal(320, saver.s2.texture.width);
+        Assert.Null(saver.s3);
+        Assert.Equal(server.Url + "landing/2", saver.s2Link);
     }
 
     [Fact]

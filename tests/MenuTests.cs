@@ -46,6 +46,11 @@ public class MenuTests
         Assert.Equal(1, BikeSelManager.currentBike);
         Assert.True(On("Bike_Model_2") && On("Left_Arrow") && On("Right_Arrow"));
         Assert.False(On("Bike_Model_4"));
+        // from the third bike picked directly, the right arrow steps to the last and hides there
+        Play.Get<BikeSelection>("Bike3").bikeSelected();
+        menu.NextButton();
+        Assert.Equal(3, BikeSelManager.currentBike);
+        Assert.False(On("Right_Arrow"));
     }
 
     [Fact]

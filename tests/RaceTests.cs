@@ -378,14 +378,14 @@ public class RaceTests
         Play.Start(3);
         Host.Step(0.02f);
         AI_Movement ai = Ai(out BikeControl bc);
-        // steer, share of max speed (80) above which the AI brakes
+        // steer, share of max speed (80) above which the AI brakes; above it, the turn is to the left
         foreach ((float steer, float share) in new[] { (0.1f, 1f), (0.3f, 0.9f), (0.5f, 0.8f), (0.7f, 0.7f), (0.9f, 0.6f), (1.5f, 0.5f) })
             foreach (int side in new[] { -1, 1 })
             {
                 ai.ReInitializeAI();
                 ai.startRacing = true;
                 ai.currentIndex = 1;
-                bc.steer = steer;
+                bc.steer = steer * -side;
                 bc.speed = 80 * share + 5 * side;
                 Host.Step(0.02f);
                 Assert.Equal(-side, bc.accel);
@@ -431,5 +431,23 @@ public class RaceTests
         ai.transform.position += new Vector3(0, -10, 0);
         Host.Step(0.02f);
         Near(ai.myPath.nodes[5].position + Vector3.up, ai.transform.position);
+
+        // stuck twice before the last node: there is no node to skip to
+        Until(() => ai.currentIndex == 11);
+        for (int n = 0; n < 2; n++)
+        {
+            bc.crash = true;
+            Host.Run(3.1f);
+        }
+        Assert.Equal(11, ai.currentIndex);
+        Near(ai.myPath.nodes[10].position + Vector3.up, ai.transform.position, 0.5f);
+
+        // fallen straight after a restart, before the first node: it respawns there facing the next
+        ai.ReInitializeAI();
+        ai.startRacing = true;
+        ai.transform.position += new Vector3(0, -15, 0);
+        Host.Step(0.02f);
+        Assert.Equal(1, ai.currentIndex);
+        Near(ai.myPath.nodes[0].position + Vector3.up, ai.transform.position);
     }
 }
