@@ -57,15 +57,15 @@ public class LevelManager : MonoBehaviour {
 	{
 		if(BikeSelManager.currentBike == 0)
 		{
-			GameObject bike = (GameObject)Instantiate(Resources.Load("Motorbike2"));
+			Instantiate(Resources.Load("Motorbike2"));
 		}
 		else if(BikeSelManager.currentBike == 1)
 		{
-			GameObject bike1 = (GameObject)Instantiate(Resources.Load("Motorbike1"));
+			Instantiate(Resources.Load("Motorbike1"));
 		}
 		else if(BikeSelManager.currentBike >= 2)
 		{
-			GameObject bike2 = (GameObject)Instantiate(Resources.Load("Motorbike3"));
+			Instantiate(Resources.Load("Motorbike3"));
 		}
 
 		// The bike is created in Awake so that this lookup, and the one in Start, find it. If
@@ -107,7 +107,7 @@ public class LevelManager : MonoBehaviour {
 		PlayerObj.position = PlayerPos [currentLevel].position;
 		// The rotation is rebuilt from the spawn point's Euler angles, so the bike faces the same
 		// way as its spawn marker.
-		PlayerObj.rotation = Quaternion.Euler (PlayerPos [currentLevel].transform.eulerAngles.x, PlayerPos [currentLevel].transform.eulerAngles.y, PlayerPos [currentLevel].transform.eulerAngles.z);
+		PlayerObj.rotation = Quaternion.Euler (PlayerPos [currentLevel].eulerAngles);
 		TargetObj.position = targetPos [currentLevel].position;
 		DestObj.position = DestPos [currentLevel].position;
 		FinishObj.position = FinishPos [currentLevel].position;
@@ -179,8 +179,8 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[0].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[0].GetChild(1).position;
-			WaterObj[0].localScale = new Vector3(waterFxPos[0].GetChild(0).transform.localScale.x, waterFxPos[0].GetChild(0).transform.localScale.y, waterFxPos[0].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[0].GetChild(1).transform.localScale.x, waterFxPos[0].GetChild(1).transform.localScale.y, waterFxPos[0].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale = waterFxPos[0].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[0].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 		}
@@ -198,7 +198,7 @@ public class LevelManager : MonoBehaviour {
 		{
 			FireObj.position = FirePos.GetChild(2).position;
 			RingFireObj.position = RingFirePos.GetChild(0).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(0).transform.localScale.x, RingFirePos.GetChild(0).transform.localScale.y, RingFirePos.GetChild(0).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(0).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
@@ -206,20 +206,20 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[1].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[1].GetChild(1).position;
-			WaterObj[0].localScale += new Vector3(waterFxPos[1].GetChild(0).transform.localScale.x, waterFxPos[1].GetChild(0).transform.localScale.y, waterFxPos[1].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[1].GetChild(1).transform.localScale.x, waterFxPos[1].GetChild(1).transform.localScale.y, waterFxPos[1].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale += waterFxPos[1].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[1].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 
 			RingFireObj.position = RingFirePos.GetChild(1).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(1).transform.localScale.x, RingFirePos.GetChild(1).transform.localScale.y, RingFirePos.GetChild(1).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(1).localScale;
 			RingFireObj.gameObject.SetActive(true);
 		}
 		else if(currentLevel == 27)
 		{
 			FireObj.position = FirePos.GetChild(3).position;
 			RingFireObj.position = RingFirePos.GetChild(2).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(2).transform.localScale.x, RingFirePos.GetChild(2).transform.localScale.y, RingFirePos.GetChild(2).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(2).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
@@ -227,13 +227,13 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[2].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[2].GetChild(1).position;
-			WaterObj[0].localScale += new Vector3(waterFxPos[2].GetChild(0).transform.localScale.x, waterFxPos[2].GetChild(0).transform.localScale.y, waterFxPos[2].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[2].GetChild(1).transform.localScale.x, waterFxPos[2].GetChild(1).transform.localScale.y, waterFxPos[2].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale += waterFxPos[2].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[2].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 
 			RingFireObj.position = RingFirePos.GetChild(3).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(3).transform.localScale.x, RingFirePos.GetChild(3).transform.localScale.y, RingFirePos.GetChild(3).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(3).localScale;
 			RingFireObj.gameObject.SetActive(true);
 		}
 		else if(currentLevel == 9)
@@ -250,8 +250,8 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[3].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[3].GetChild(1).position;
-			WaterObj[0].localScale += new Vector3(waterFxPos[3].GetChild(0).transform.localScale.x, waterFxPos[3].GetChild(0).transform.localScale.y, waterFxPos[3].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[3].GetChild(1).transform.localScale.x, waterFxPos[3].GetChild(1).transform.localScale.y, waterFxPos[3].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale += waterFxPos[3].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[3].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 		}
@@ -269,14 +269,14 @@ public class LevelManager : MonoBehaviour {
 		{
 			FireObj.position = FirePos.GetChild(8).position;
 			RingFireObj.position = RingFirePos.GetChild(4).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(4).transform.localScale.x, RingFirePos.GetChild(4).transform.localScale.y, RingFirePos.GetChild(4).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(4).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
 		else if(currentLevel == 118)
 		{
 			RingFireObj.position = RingFirePos.GetChild(5).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(5).transform.localScale.x, RingFirePos.GetChild(5).transform.localScale.y, RingFirePos.GetChild(5).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(5).localScale;
 			RingFireObj.gameObject.SetActive(true);
 		}
 		else if(currentLevel == 21)
@@ -288,7 +288,7 @@ public class LevelManager : MonoBehaviour {
 		{
 			FireObj.position = FirePos.GetChild(10).position;
 			RingFireObj.position = RingFirePos.GetChild(6).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(6).transform.localScale.x, RingFirePos.GetChild(6).transform.localScale.y, RingFirePos.GetChild(6).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(6).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
@@ -296,8 +296,8 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[4].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[4].GetChild(1).position;
-			WaterObj[0].localScale += new Vector3(waterFxPos[4].GetChild(0).transform.localScale.x, waterFxPos[4].GetChild(0).transform.localScale.y, waterFxPos[4].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[4].GetChild(1).transform.localScale.x, waterFxPos[4].GetChild(1).transform.localScale.y, waterFxPos[4].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale += waterFxPos[4].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[4].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 
@@ -307,14 +307,14 @@ public class LevelManager : MonoBehaviour {
 		else if(currentLevel == 23)
 		{
 			RingFireObj.position = RingFirePos.GetChild(7).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(7).transform.localScale.x, RingFirePos.GetChild(7).transform.localScale.y, RingFirePos.GetChild(7).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(7).localScale;
 			RingFireObj.gameObject.SetActive(true);
 		}
 		else if(currentLevel == 22)
 		{
 			FireObj.position = FirePos.GetChild(12).position;
 			RingFireObj.position = RingFirePos.GetChild(8).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(8).transform.localScale.x, RingFirePos.GetChild(8).transform.localScale.y, RingFirePos.GetChild(8).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(8).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
@@ -322,8 +322,8 @@ public class LevelManager : MonoBehaviour {
 		{
 			WaterObj[0].position = waterFxPos[5].GetChild(0).position;
 			WaterObj[1].position = waterFxPos[5].GetChild(1).position;
-			WaterObj[0].localScale += new Vector3(waterFxPos[5].GetChild(0).transform.localScale.x, waterFxPos[5].GetChild(0).transform.localScale.y, waterFxPos[5].GetChild(0).transform.localScale.z);
-			WaterObj[1].localScale += new Vector3(waterFxPos[5].GetChild(1).transform.localScale.x, waterFxPos[5].GetChild(1).transform.localScale.y, waterFxPos[5].GetChild(1).transform.localScale.z);
+			WaterObj[0].localScale += waterFxPos[5].GetChild(0).localScale;
+			WaterObj[1].localScale += waterFxPos[5].GetChild(1).localScale;
 			WaterObj[0].gameObject.SetActive(true);
 			WaterObj[1].gameObject.SetActive(true);
 		}
@@ -331,7 +331,7 @@ public class LevelManager : MonoBehaviour {
 		{
 			FireObj.position = FirePos.GetChild(14).position;
 			RingFireObj.position = RingFirePos.GetChild(9).position;
-			RingFireObj.localScale += new Vector3(RingFirePos.GetChild(9).transform.localScale.x, RingFirePos.GetChild(9).transform.localScale.y, RingFirePos.GetChild(9).transform.localScale.z);
+			RingFireObj.localScale += RingFirePos.GetChild(9).localScale;
 			FireObj.gameObject.SetActive(true);
 			RingFireObj.gameObject.SetActive(true);
 		}
