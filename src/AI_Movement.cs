@@ -59,7 +59,7 @@ public class AI_Movement : MonoBehaviour
     void Start () {
 
         currentIndex = startIndex;
-        transform.position = myPath.nodes[startIndex].position + new Vector3(0, 1, 0);
+        transform.position = myPath.nodes[startIndex].position + Vector3.up;
         transform.LookAt(myPath.nodes[startIndex + 1]);
 
         myBC = GetComponent<BikeControl>();
@@ -299,7 +299,7 @@ public class AI_Movement : MonoBehaviour
         // Deactivating around the teleport lets the bike's components reinitialise at the new
         // spot.
         gameObject.SetActive(false);
-        transform.position = myPath.nodes[currentIndex - 1].position + new Vector3(0, 1, 0);
+        transform.position = myPath.nodes[currentIndex - 1].position + Vector3.up;
         transform.LookAt(myPath.nodes[currentIndex].position);
         speed = 1;
         gameObject.SetActive(true);
@@ -437,7 +437,7 @@ public class AI_Movement : MonoBehaviour
         gameObject.SetActive(false);
         currentIndex = startIndex;
 
-        transform.position = myPath.nodes[startIndex].position + new Vector3(0, 1, 0);
+        transform.position = myPath.nodes[startIndex].position + Vector3.up;
         transform.LookAt(myPath.nodes[startIndex + 1]);
         currentIndex = startIndex;
         lastCurrentIndex = 0;

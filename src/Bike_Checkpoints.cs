@@ -40,7 +40,7 @@ public class Bike_Checkpoints : MonoBehaviour
         // Toggling active off and on lets repeated resets take effect each time.
         gameObject.SetActive(false); //temp fix , this will fix this : on hitting ground multiple times , 2nd and further executions will not for bike
         // Respawns one unit above the saved spot.
-        transform.position = lastSecureLocation + new Vector3(0, 1, 0);
+        transform.position = lastSecureLocation + Vector3.up;
         transform.eulerAngles = lastSecureRotation;
         gameObject.SetActive(true);
     }
