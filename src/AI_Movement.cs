@@ -166,8 +166,7 @@ public class AI_Movement : MonoBehaviour
                     // The next index comes from the node name after its first five characters, so
                     // nodes must be named like "Node_7" (as AI_Path sets); otherwise int.Parse
                     // throws.
-                    string st = myPath.nodes[currentIndex].gameObject.name.Substring(5);
-                    currentIndex = int.Parse(st) + 1;
+                    currentIndex = int.Parse(myPath.nodes[currentIndex].gameObject.name.Substring(5)) + 1;
                 }
             }
             else

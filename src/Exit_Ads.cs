@@ -36,8 +36,6 @@ public class Exit_Ads : MonoBehaviour
 
     public string gameIDPP = "gameID_pref";
 
-
-    string jsonData1, jsonData;
     public void Start()
     {
 
@@ -59,8 +57,7 @@ public class Exit_Ads : MonoBehaviour
 
             WWWForm form = new WWWForm();
 
-            string userType = string.Empty;
-            userType = "1";
+            string userType = "1";
             string deviceId = SystemInfo.deviceUniqueIdentifier;
             string deviceName = SystemInfo.deviceModel;
             string ramSize = SystemInfo.systemMemorySize.ToString();
@@ -132,8 +129,7 @@ public class Exit_Ads : MonoBehaviour
         {
             Debug.Log("No Errors Here---- ! " + www2.text);
 
-            jsonData = www2.text;
-            JSONNode N = JSON.Parse(jsonData);
+            JSONNode N = JSON.Parse(www2.text);
             // The response is read as an array of campaign arrays: index 5 is the image URL, 3 the
             // click link and 4 the creative id. A fixed slot with no campaign stays null.
             imageurl1 = N[0]?[5]?.ToString();
