@@ -103,33 +103,33 @@ public class Exit_Ads : MonoBehaviour
     }
     void ContinueSendingData()
     {
-        WWWForm form1 = new WWWForm();
+        WWWForm form = new WWWForm();
         string requestFrom = "android";
         // gameid must not be null here; an empty string is sent as is.
         var stringgameId = gameid.ToString();
 
-        form1.AddField("gameId", stringgameId);
-        form1.AddField("requestFrom", requestFrom);
+        form.AddField("gameId", stringgameId);
+        form.AddField("requestFrom", requestFrom);
 
         // Campaigns are only downloaded while s1 is still empty, so a persisted Sprite_Saver
         // avoids refetching in later scenes.
         if (Sprite_Saver._Instance.s1 == null)
         {
             Debug.Log("Downloaded Exit Ads");
-            WWW www1 = new WWW(UrlGetCampaign, form1);
-            StartCoroutine(WaitForRequest1(www1));
+            WWW www = new WWW(UrlGetCampaign, form);
+            StartCoroutine(WaitForCampaigns(www));
         }
     }
-    IEnumerator WaitForRequest1(WWW www2)
+    IEnumerator WaitForCampaigns(WWW www)
     {
-        yield return www2;
+        yield return www;
 
         // check for errors
-        if (www2.error == null)
+        if (www.error == null)
         {
-            Debug.Log("No Errors Here---- ! " + www2.text);
+            Debug.Log("No Errors Here---- ! " + www.text);
 
-            JSONNode N = JSON.Parse(www2.text);
+            JSONNode N = JSON.Parse(www.text);
             // The response is read as an array of campaign arrays: index 5 is the image URL, 3 the
             // click link and 4 the creative id. A fixed slot with no campaign stays null.
             imageurl1 = N[0]?[5]?.ToString();
@@ -236,7 +236,7 @@ public class Exit_Ads : MonoBehaviour
         }
         else
         {
-            Debug.Log("Some Errors Here !" + www2.error);
+            Debug.Log("Some Errors Here !" + www.error);
         }
     }
     /// <summary>
@@ -245,52 +245,52 @@ public class Exit_Ads : MonoBehaviour
     IEnumerator downloadImg1(string url)
     {
         Texture2D texture = new Texture2D(1, 1);
-        WWW www4 = new WWW(imageurl1);
-        yield return www4;
-        if (www4.error != null)
+        WWW www = new WWW(imageurl1);
+        yield return www;
+        if (www.error != null)
             yield break;
 
-        if (www4 != null)
+        if (www != null)
         {
-            www4.LoadImageIntoTexture(texture);
+            www.LoadImageIntoTexture(texture);
         }
 
         // A failed download stores no sprite, so the slot stays empty.
-        Sprite sprite1 = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-        Sprite_Saver._Instance.s1 = sprite1;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        Sprite_Saver._Instance.s1 = sprite;
     }
 
     IEnumerator downloadImg2(string url)
     {
         Texture2D texture = new Texture2D(1, 1);
-        WWW www5 = new WWW(imageurl2);
-        yield return www5;
-        if (www5.error != null)
+        WWW www = new WWW(imageurl2);
+        yield return www;
+        if (www.error != null)
             yield break;
 
-        if (www5 != null)
+        if (www != null)
         {
-            www5.LoadImageIntoTexture(texture);
+            www.LoadImageIntoTexture(texture);
         }
 
-        Sprite sprite2 = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-        Sprite_Saver._Instance.s2 = sprite2;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        Sprite_Saver._Instance.s2 = sprite;
     }
     IEnumerator downloadImg3(string url)
     {
         Texture2D texture = new Texture2D(1, 1);
-        WWW www6 = new WWW(imageurl3);
-        yield return www6;
-        if (www6.error != null)
+        WWW www = new WWW(imageurl3);
+        yield return www;
+        if (www.error != null)
             yield break;
 
-        if (www6 != null)
+        if (www != null)
         {
-            www6.LoadImageIntoTexture(texture);
+            www.LoadImageIntoTexture(texture);
         }
 
-        Sprite sprite3 = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-        Sprite_Saver._Instance.s3 = sprite3;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        Sprite_Saver._Instance.s3 = sprite;
     }
     /// <summary>
     /// Fills one slot of Sprite_Saver.s; index must be below the length set from the response
@@ -299,15 +299,15 @@ public class Exit_Ads : MonoBehaviour
     IEnumerator downloadImg(string url, int index)
     {
         Texture2D texture = new Texture2D(1, 1);
-        WWW www6 = new WWW(url);
-        yield return www6;
-        Debug.Log("WWWWWWW::" + www6.isDone + "   " + url);
-        if (www6.error != null)
+        WWW www = new WWW(url);
+        yield return www;
+        Debug.Log("WWWWWWW::" + www.isDone + "   " + url);
+        if (www.error != null)
             yield break;
 
-        if (www6 != null)
+        if (www != null)
         {
-            www6.LoadImageIntoTexture(texture);
+            www.LoadImageIntoTexture(texture);
         }
 
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
@@ -319,7 +319,7 @@ public class Exit_Ads : MonoBehaviour
     /// </summary>
     public void ClickExitAd()
     {
-        WWWForm form1 = new WWWForm();
+        WWWForm form = new WWWForm();
         string requestFrom = "android";
         var stringgameId = gameid.ToString();
         // creativeID is only set after a successful campaign response; until then, or if
@@ -327,11 +327,11 @@ public class Exit_Ads : MonoBehaviour
         Debug.Log("Click exit ad ID" + creativeID[Sprite_Saver._Instance.currentIndex]);
         if (creativeID[Sprite_Saver._Instance.currentIndex] != null)
         {
-            form1.AddField("creativeId", creativeID[Sprite_Saver._Instance.currentIndex]);
-            form1.AddField("requestFrom", requestFrom);
+            form.AddField("creativeId", creativeID[Sprite_Saver._Instance.currentIndex]);
+            form.AddField("requestFrom", requestFrom);
 
             Debug.Log("Downloaded Exit Ads");
-            WWW www = new WWW(clickCounterURL, form1);
+            WWW www = new WWW(clickCounterURL, form);
             StartCoroutine(WaitForRequestCounter(www));
         }
     }
