@@ -5,8 +5,8 @@ public class CashManager : MonoBehaviour
     //Static declaration for cash for use in other scripts
     public static int totalCash;
 
-	//Reference to score managet to retrieve data
-	private ScoreManager cashmr;
+	//Reference to score manager to retrieve data
+	private ScoreManager scoreManager;
 
 	private int bonusCash;
 
@@ -30,7 +30,7 @@ public class CashManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		cashmr = FindObjectOfType<ScoreManager>();
+		scoreManager = FindObjectOfType<ScoreManager>();
 
 		// A zero or missing Tcoins key seeds 200 starting coins and saves them. A balance spent
 		// down to exactly 0 also reads as 0 and is reset to 200.
@@ -117,24 +117,24 @@ public class CashManager : MonoBehaviour
 	public void calculateTime()
 	{
 		//Star based on check
-		if (cashmr.timer <= cashmr.bestTime[LevelManager.currentLevel]) {
+		if (scoreManager.timer <= scoreManager.bestTime[LevelManager.currentLevel]) {
 
 			
 			PlayerPrefs.SetInt ("Lev" + (LevelManager.currentLevel + 1), 3);
 			
-		} else if (cashmr.timer > cashmr.bestTime[LevelManager.currentLevel] 
-		           && cashmr.timer <= cashmr.bestTime[LevelManager.currentLevel] + 5) {
+		} else if (scoreManager.timer > scoreManager.bestTime[LevelManager.currentLevel] 
+		           && scoreManager.timer <= scoreManager.bestTime[LevelManager.currentLevel] + 5) {
 			
 			PlayerPrefs.SetInt ("Lev" + (LevelManager.currentLevel + 1), 2);
 		
 		}
 		
-		else if (cashmr.timer > cashmr.bestTime[LevelManager.currentLevel] + 5
-		         && cashmr.timer <= cashmr.bestTime[LevelManager.currentLevel] + 10) {
+		else if (scoreManager.timer > scoreManager.bestTime[LevelManager.currentLevel] + 5
+		         && scoreManager.timer <= scoreManager.bestTime[LevelManager.currentLevel] + 10) {
 			
 			PlayerPrefs.SetInt ("Lev" + (LevelManager.currentLevel + 1), 1);
 
-		} else if (cashmr.timer > cashmr.bestTime[LevelManager.currentLevel] + 10) {
+		} else if (scoreManager.timer > scoreManager.bestTime[LevelManager.currentLevel] + 10) {
 			
 			PlayerPrefs.SetInt ("Lev" + (LevelManager.currentLevel + 1), 0);
 			

@@ -37,19 +37,19 @@ public class Sprite_Saver : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a random banner; Range with ints excludes spriteCount, so temp lies in [0, spriteCount
+    /// Picks a random banner; Range with ints excludes spriteCount, so index lies in [0, spriteCount
     /// - 1].
     /// </summary>
     public void getExitSprite()
     {
-        int temp = UnityEngine.Random.Range(0, spriteCount);
+        int index = UnityEngine.Random.Range(0, spriteCount);
         // Guards against spriteCount exceeding the sprite array; with spriteCount 0 the selection
         // is left unchanged.
-        if (s.Length > temp)
+        if (s.Length > index)
         {
-            currentSprite = s[temp];
-            currentLink = sLinks[temp];
-            currentIndex = temp;
+            currentSprite = s[index];
+            currentLink = sLinks[index];
+            currentIndex = index;
 
         }
 
